@@ -1,0 +1,5 @@
+public struct Elemento
+{
+    public int id_seccion;
+    public string contenido;
+}

@@ -1,0 +1,18 @@
+namespace GCAplicacionWeb
+{
+    public partial class RecuperarContrasenya
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlHead Head1;
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.Panel PanelLogin;
+        protected global::System.Web.UI.WebControls.Label Label1;
+        protected global::System.Web.UI.WebControls.TextBox TBAccesoNombre;
+        protected global::System.Web.UI.WebControls.RequiredFieldValidator RFVNombre;
+        protected global::System.Web.UI.WebControls.TextBox TBAccesoPassword;
+        protected global::System.Web.UI.WebControls.RequiredFieldValidator RFVPassword;
+        protected global::System.Web.UI.WebControls.TextBox TBAccesoPassword2;
+        protected global::System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator1;
+        protected global::System.Web.UI.WebControls.Button BIniciarSesion;
+        protected global::System.Web.UI.WebControls.Label lblError;
+    }
+}

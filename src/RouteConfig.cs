@@ -1,0 +1,14 @@
+using System.Web;
+using System.Web.Routing;
+using Microsoft.AspNet.FriendlyUrls;
+
+namespace GCAplicacionWeb
+{
+    public static class RouteConfig
+    {
+        public static void RegisterRoutes(RouteCollection routes)
+        {
+            routes.EnableFriendlyUrls();
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace GCAplicacionWeb {
+    
+    
+    public partial class ViewSwitcher {
+    }
+}
