@@ -1,4 +1,3 @@
-using AjaxControlToolkit.HTMLEditor;
 using Microsoft.Web.Preview.UI.Controls.WebParts;
 using System;
 using System.Data.SqlClient;
