@@ -119,7 +119,7 @@ namespace GCAplicacionWeb
             string sql = "", sql2 = "", contenido = "";
             int plantillaseleccionada = ListaPlantillas.SelectedIndex + 1;
             SqlConnection conn = new SqlConnection("Data Source=localhost\\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
-            string sqlSeleect = "SELECT nombre FROM Secciones WHERE nombre=@nombre";
+            string sqlSeleect = "SELECT nombre FROM Secciones WHERE nombre=@nombre AND id_plantilla=@id_plantilla AND id_tipo=@id_tipo";
 
 
             if (nomobjeto != "")
@@ -164,6 +164,8 @@ namespace GCAplicacionWeb
                 conn.Open();
                 SqlCommand cmd = new SqlCommand(sqlSeleect, conn);
                 cmd.Parameters.AddWithValue("@nombre", nomobjeto);
+                cmd.Parameters.AddWithValue("@id_plantilla", plantillaseleccionada.ToString());
+                cmd.Parameters.AddWithValue("@id_tipo", tipo.ToString());
                 SqlDataReader sqlrd = cmd.ExecuteReader();
                 if (sqlrd.Read())
                 {
