@@ -237,7 +237,7 @@ namespace GCAplicacionWeb
         {
             SqlConnection conn = new SqlConnection(connectionString: @"Data Source=localhost\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
             
-            string sql = "SELECT Secciones.nombre, Secciones.contenido FROM Secciones, Plantilla, Tipos WHERE Plantilla.id_plantilla=@plantilla " + "AND Tipos.nombre=@tipo_seccion " + "AND Tipos.id_tipo=Secciones.id_tipo ORDER BY Secciones.orden";
+            string sql = "SELECT Secciones.nombre, Secciones.contenido FROM Secciones, Plantilla, Tipos WHERE Plantilla.id_plantilla=@plantilla " + "AND Tipos.nombre=@tipo_seccion " + "AND Tipos.id_tipo=Secciones.id_tipo AND Secciones.id_plantilla=Plantilla.id_plantilla ORDER BY Secciones.orden";
             string nombre;
 
             try
@@ -378,7 +378,7 @@ namespace GCAplicacionWeb
 
             SqlConnection conn = new SqlConnection(connectionString: @"Data Source=localhost\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
             
-            string sql = "SELECT Secciones.contenido FROM Secciones, Plantilla, Tipos WHERE Plantilla.id_plantilla=@plantilla " + "AND Tipos.nombre=@tipo_seccion " + "AND Tipos.id_tipo=Secciones.id_tipo ORDER BY Secciones.orden";
+            string sql = "SELECT Secciones.contenido FROM Secciones, Plantilla, Tipos WHERE Plantilla.id_plantilla=@plantilla " + "AND Tipos.nombre=@tipo_seccion " + "AND Tipos.id_tipo=Secciones.id_tipo AND Secciones.id_plantilla=Plantilla.id_plantilla ORDER BY Secciones.orden";
             
             try
             {
