@@ -1,7 +1,10 @@
 #!/usr/bin/env bash
 # Builds, starts and stops the site: the SQL Server Express stand-in (stubs/SqlServer), fastcgi-mono-server4
 # serving src/ and nginx in front of it on 127.0.0.1:8080. Run-time files go to .sitio/.
-#   ./sitio.sh compilar | iniciar | parar | pruebas
+#   ./sitio.sh compilar   build the site and the stand-ins
+#   ./sitio.sh iniciar    build, then start the site in the background (database src/App_Data/DatosGC.db)
+#   ./sitio.sh parar      stop it
+#   ./sitio.sh pruebas    start it on a fresh database, run the tests, stop it
 set -u
 raiz=$(cd "$(dirname "$0")" && pwd)
 run="$raiz/.sitio"
@@ -13,6 +16,7 @@ compilar() {
 }
 
 iniciar() {
+    compilar || return 1
     mkdir -p "$run"
     echo "WORKGROUP:gcaplicacionweb:gcaplicacionweb" > "$run/ntlm_usuario"
     mono "$raiz/stubs/SqlServer/bin/SqlServer.exe" "$bd" "$raiz/src/App_Data/DatosGC.sql" > "$run/sqlserver.log" 2>&1 &
@@ -66,7 +70,6 @@ parar() {
 }
 
 pruebas() {
-    compilar || return 1
     export GC_BD="$run/pruebas.db"
     bd="$GC_BD"
     mkdir -p "$run"
