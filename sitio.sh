@@ -38,6 +38,7 @@ http {
     scgi_temp_path $run/scgi;
     server {
         listen 127.0.0.1:8080;
+        charset utf-8;
         root $raiz/src;
         location / {
             include /etc/nginx/fastcgi_params;

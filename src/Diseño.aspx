@@ -37,9 +37,6 @@
                         <asp:Button ID="BGuardar" runat="server" Text="Guardar" Width="100px" />
                         <asp:Button ID="BEliminar" runat="server" Text="Eliminar" Width="100px" />
                         <asp:Button ID="BPublicar" runat="server" Text="Publicar" Width="100px" />
-                        <asp:UpdateProgress ID="UpdateProgress1" runat="server" AssociatedUpdatePanelID="UpdatePanel1">
-                            <ProgressTemplate>Procesando...</ProgressTemplate>
-                        </asp:UpdateProgress>
                     </asp:TableCell>
                 </asp:TableRow>
                 <asp:TableRow>
@@ -96,4 +93,7 @@
             </asp:Panel>
         </ContentTemplate>
     </asp:UpdatePanel>
+    <asp:UpdateProgress ID="UpdateProgress1" runat="server" AssociatedUpdatePanelID="UpdatePanel1">
+        <ProgressTemplate>Procesando...</ProgressTemplate>
+    </asp:UpdateProgress>
 </asp:Content>

@@ -23,9 +23,6 @@
                         <br />
                         <asp:Button ID="BCargar" runat="server" Text="Cargar" Width="100px" />
                         <asp:Button ID="BGuardar" runat="server" Text="Guardar" Width="100px" />
-                        <asp:UpdateProgress ID="UpdateProgress1" runat="server" AssociatedUpdatePanelID="UpdatePanel1">
-                            <ProgressTemplate>Procesando...</ProgressTemplate>
-                        </asp:UpdateProgress>
                     </asp:TableCell>
                 </asp:TableRow>
                 <asp:TableRow>
@@ -45,7 +42,7 @@
                     </asp:TableCell>
                     <asp:TableCell Width="50%">
                         Medio
-                        <cc1:WebPartZone ID="Medio" runat="server" BorderStyle="Solid" BorderWidth="1px" Height="120px">
+                        <cc1:WebPartZone ID="Medio" runat="server" BorderStyle="Solid" BorderWidth="1px">
                             <ZoneTemplate>
                                 <asp:Label ID="lbl1" runat="server"></asp:Label>
                                 <asp:Label ID="lbl2" runat="server"></asp:Label>
@@ -89,6 +86,9 @@
             </asp:Panel>
         </ContentTemplate>
     </asp:UpdatePanel>
+    <asp:UpdateProgress ID="UpdateProgress1" runat="server" AssociatedUpdatePanelID="UpdatePanel1">
+        <ProgressTemplate>Procesando...</ProgressTemplate>
+    </asp:UpdateProgress>
     <asp:SqlDataSource ID="SqlDataSource1" runat="server" ConnectionString="<%$ ConnectionStrings:DatosGC %>"
         SelectCommand="SELECT id_plantilla, nombre FROM Plantilla ORDER BY id_plantilla">
     </asp:SqlDataSource>
