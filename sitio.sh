@@ -39,6 +39,9 @@ http {
     server {
         listen 127.0.0.1:8080;
         charset utf-8;
+        location ~ ^/(bin|obj|App_Data)(/|\$) {
+            return 404;
+        }
         root $raiz/src;
         location / {
             include /etc/nginx/fastcgi_params;

@@ -247,7 +247,7 @@ namespace SqlServer
                 var parametros = valores.Skip(2).ToDictionary(v => v.Key, v => v.Value);
                 Responder((string)valores[0].Value, parametros, respuesta, 0xFF);
             }
-            catch (Exception ex) when (ex is NotSupportedException || ex is InvalidDataException)
+            catch (NotSupportedException ex)
             {
                 respuesta.Error(ex.Message);
             }
