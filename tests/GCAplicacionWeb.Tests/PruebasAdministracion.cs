@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 using static GCAplicacionWeb.Tests.Navegador;
 
@@ -46,7 +47,7 @@ namespace GCAplicacionWeb.Tests
         {
             Bd.Ejecutar("INSERT INTO Usuarios VALUES ('editable', 'Clave1', 'editable@example.com', 2)");
             var navegador = Usuarios();
-            string indice = System.Text.RegularExpressions.Regex.Match(navegador.Pagina, @"Select\$(\d+)&#39;\)"">Select</a></td><td>editable<").Groups[1].Value;
+            string indice = Regex.Match(navegador.Pagina, @"Select\$(\d+)&#39;\)"">Select</a></td><td>editable<").Groups[1].Value;
             navegador.Evento(M + "GridView1", "Select$" + indice);
             Assert.Equal("editable", navegador.Valor("TBNombre"));
             Assert.Equal("editable@example.com", navegador.Valor("TBMail"));
