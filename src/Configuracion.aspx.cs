@@ -32,7 +32,7 @@ namespace GCAplicacionWeb
             lblError.Text = "";
 
             String guardarDatos = "INSERT INTO Configuracion (servidor, email, contrasenya_email) VALUES (@servidor, @email, @contrasenya)";
-            String consultaServidor = "SELECT servidor FROM Configuracion WHERE servidor=@servidor AND email=@email";
+            String consultaServidor = "SELECT servidor FROM Configuracion WHERE servidor=@servidor";
             String actualizarDatos = "UPDATE Configuracion SET email=@email, contrasenya_email=@contrasenya " +
                                     "WHERE servidor=@servidor";
 
@@ -75,6 +75,8 @@ namespace GCAplicacionWeb
             finally
             {
                 conexionbd.Close();
+                conexionbdUpdate.Close();
+                conexionbdInsert.Close();
             }
         }
 

@@ -95,8 +95,14 @@ namespace GCAplicacionWeb
                         Response.Redirect("RecuperarContrasenya.aspx");      
                     }
                 }
-                catch
+                catch (SqlException ex)
                 {
+                    lblError.Text = "No se ha podido buscar el usuario." + ex.Message;
+                    return;
+                }
+                finally
+                {
+                    conexionbd.Close();
                 }
             }
             lblError.Text = "Ingerese un nombre de usuario correcto para recuperar la contraseña.";

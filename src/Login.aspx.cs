@@ -7,6 +7,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Text.RegularExpressions;
 using System.Data.SqlClient;
+using System.Web.Configuration;
 
 namespace GCAplicacionWeb
 {
@@ -48,7 +49,7 @@ namespace GCAplicacionWeb
 
 
             string nombre = TBNombre.Text;
-            string password = "Primera1";
+            string password = WebConfigurationManager.AppSettings["ContrasenyaInicial"];
             string email = TBMail.Text;
             int permiso = DropDownListPermiso.SelectedIndex;
             permiso++;

@@ -104,6 +104,12 @@ namespace GCAplicacionWeb.Tests
             cmd.ExecuteNonQuery();
         }
 
+        // Connections the SQL Server stand-in holds open: ESTABLISHED (01) with local port 1433 (0599).
+        public static int ConexionesAbiertas()
+        {
+            return System.IO.File.ReadLines("/proc/net/tcp").Count(linea => Regex.IsMatch(linea, @"^\s*\d+: \w+:0599 \w+:\w+ 01 "));
+        }
+
         static SqliteConnection Abrir()
         {
             var conexion = new SqliteConnection("Data Source=" + Environment.GetEnvironmentVariable("GC_BD"));

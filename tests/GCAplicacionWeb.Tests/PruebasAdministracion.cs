@@ -71,13 +71,13 @@ namespace GCAplicacionWeb.Tests
             navegador.Abrir("Configuracion.aspx");
             navegador.Enviar((M + "TBSmtp", "smtp.gc.example"), (M + "TBMail", "gc@example.com"), (M + "TBPassword", "Smtp1"), (M + "BGuardar", "Guardar"));
             Assert.Equal("Datos guardados", navegador.Texto("lblOK"));
-            navegador.Enviar((M + "TBSmtp", "smtp.gc.example"), (M + "TBMail", "gc@example.com"), (M + "TBPassword", "Smtp2"), (M + "BGuardar", "Guardar"));
+            navegador.Enviar((M + "TBSmtp", "smtp.gc.example"), (M + "TBMail", "gc2@example.com"), (M + "TBPassword", "Smtp2"), (M + "BGuardar", "Guardar"));
             Assert.Equal("Datos actualizados", navegador.Texto("lblOK"));
-            Assert.Equal(new object[] { "smtp.gc.example", "gc@example.com", "Smtp2" }, Bd.Consultar("SELECT * FROM Configuracion").Single());
+            Assert.Equal(new object[] { "smtp.gc.example", "gc2@example.com", "Smtp2" }, Bd.Consultar("SELECT * FROM Configuracion").Single());
 
             navegador.Abrir("Configuracion.aspx");
             Assert.Equal("smtp.gc.example", navegador.Valor("TBSmtp"));
-            Assert.Equal("gc@example.com", navegador.Valor("TBMail"));
+            Assert.Equal("gc2@example.com", navegador.Valor("TBMail"));
             navegador.Enviar((M + "BSalir", "Salir"));
             Assert.Equal("/MenuAdmin.aspx", navegador.Ruta);
         }

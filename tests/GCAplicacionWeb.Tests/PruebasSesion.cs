@@ -54,8 +54,10 @@ namespace GCAplicacionWeb.Tests
             CrearUsuario("olvidadiza", "Vieja1", 3);
             var navegador = new Navegador();
             navegador.Abrir("Default.aspx");
+            int conexiones = Bd.ConexionesAbiertas();
             navegador.Evento("LinkButton1", "", ("TBAccesoNombre", "olvidadiza"));
             Assert.Equal("/RecuperarContrasenya.aspx", navegador.Ruta);
+            Assert.True(Bd.ConexionesAbiertas() <= conexiones, "LinkButton1 deja abierta su conexión");
             navegador.Enviar(("TBAccesoNombre", "olvidadiza"), ("TBAccesoPassword", "Nueva1"), ("TBAccesoPassword2", "Nueva1"), ("BIniciarSesion", "x"));
             Assert.Equal("/MenuRedactor.aspx", Entrar("olvidadiza", "Nueva1").Ruta);
             Assert.Equal("/Default.aspx", Entrar("olvidadiza", "Vieja1").Ruta);
