@@ -101,7 +101,8 @@ namespace GCAplicacionWeb
                             accion_sql = null;
                         }
                     }
-                    lblinfo2.Text = "Guardado con exito" ;
+                    if (lblinfo2.Text == "")
+                        lblinfo2.Text = "Guardado con exito" ;
                 }
                
                 catch (SqlException ex)
@@ -185,7 +186,7 @@ namespace GCAplicacionWeb
             {
                 conn.Close();
             }
-            return crearComando(sql, nomobjeto, contenido, plantillaseleccionada, tipo, orden);
+            return null;
         }
         private SqlCommand crearComando(string sql, string nomobjeto, string contenido, int plantilla, int tipo, int orden)
         {
@@ -277,7 +278,8 @@ namespace GCAplicacionWeb
                             page_final = true;
                     }
                     SQLrd.Close();
-                    lblinfo2.Text = "Publicado con exito";
+                    if (lblinfo2.Text == "")
+                        lblinfo2.Text = "Publicado con exito";
 
 
                 }
@@ -327,7 +329,7 @@ namespace GCAplicacionWeb
                         switch (tipo_seccion)
                         {
                             case "Cabecera":
-                                _HTML = "<h" + i + ">" +_HTML + "</h" + i + ">\n";
+                                _HTML = "<h" + (i + 1) + ">" +_HTML + "</h" + (i + 1) + ">\n";
                                 if(i==0)
                                     mientras = "<header>\n<hgroup>\n";
                                 else
@@ -369,7 +371,7 @@ namespace GCAplicacionWeb
                             case "PIE":
                                 footer = true;
                                 if (i == 0)
-                                    mientras = "</body>\n<footer>\n";
+                                    mientras = "<footer>\n";
                                 else
                                     mientras = "";
                                 _HTML = mientras + _HTML ;
@@ -400,7 +402,7 @@ namespace GCAplicacionWeb
                             mientras = "</aside>\n";
                             break;
                         case "PIE":
-                            mientras = "</footer></html>\n";
+                            mientras = "</footer>\n</body>\n</html>\n";
                             
                             break;
 

@@ -62,6 +62,11 @@ namespace GCAplicacionWeb
                         cm = null;
                     }
                 }
+                if (lblinfo2.Text == "")
+                {
+                    lblinfo2.Text = "Guardado con exito";
+                    publicar();
+                }
             }
             catch (SqlException ex)
             {
@@ -70,9 +75,7 @@ namespace GCAplicacionWeb
 
             finally
             {
-                lblinfo2.Text = "Guardado con exito";
                 conn.Close();
-                publicar();
             }
         }
 
@@ -143,7 +146,7 @@ namespace GCAplicacionWeb
             {
                 conn.Close();
             }
-             return crearComando(sqladd, nomobjeto, contenido, plantilla, tipo, orden);
+             return null;
         }
 
         private SqlCommand crearComando(string sql, string nomobjeto, string contenido, int plantilla, int tipo, int orden)
@@ -347,6 +350,8 @@ namespace GCAplicacionWeb
                     }
                     
                     dr.Close();
+                    if (lblinfo2.Text == "")
+                        lblinfo2.Text = "Guardado con exito";
                 }
                 catch (SqlException er)
                 {
@@ -354,7 +359,6 @@ namespace GCAplicacionWeb
                 }
                 finally
                 {
-                    lblinfo2.Text = "Guardado con exito";
                     conn.Close();
                 }
 
@@ -400,7 +404,7 @@ namespace GCAplicacionWeb
                         switch (tipo_seccion)
                         {
                             case ("Cabecera"):
-                                contenido = "<h" + i + ">" + contenido + "</h" + i + ">" + "\n";
+                                contenido = "<h" + (i + 1) + ">" + contenido + "</h" + (i + 1) + ">" + "\n";
                                 if (i == 0)
                                     extra = "<header>" + "\n" + "<hgroup>" + "\n";
                                 else
@@ -442,7 +446,7 @@ namespace GCAplicacionWeb
                             case ("PIE"):
                                 comprobacion = true;  
                                 if (i == 0)
-                                    extra = "</body>\n<footer>"  + "\n";
+                                    extra = "<footer>"  + "\n";
                                 else
                                     extra = "";
                                 contenido = extra + contenido ;
@@ -476,7 +480,7 @@ namespace GCAplicacionWeb
                         break;
                         
                         case ("PIE"):
-                            extra = "</footer>" + "</html>" + "\n";
+                            extra = "</footer>" + "\n" + "</body>" + "\n" + "</html>" + "\n";
                         break;
 
                     }

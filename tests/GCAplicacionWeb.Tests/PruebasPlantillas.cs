@@ -71,7 +71,7 @@ namespace GCAplicacionWeb.Tests
             Pulsar(navegador, "1", "BPublicar");
             Assert.Equal("Publicado con exito", navegador.Texto("lblinfo2"));
             string publicada = Publicada();
-            Assert.Matches(@"<header>\s*<hgroup>\s*<h\d>Titular</h\d>", publicada);
+            Assert.Matches(@"<header>\s*<hgroup>\s*<h1>Titular</h1>", publicada);
             Assert.Matches(@"<section>\s*<article>Cuerpo</article>\s*</section>", publicada);
 
             Pulsar(navegador, "1", "BEliminar");
@@ -116,13 +116,34 @@ namespace GCAplicacionWeb.Tests
         public void Redaccion_CargarYPublicarSoloLaPlantillaElegida()
         {
             Bd.Ejecutar("DELETE FROM Secciones WHERE id_plantilla IN (2, 3)");
-            Bd.Ejecutar("INSERT INTO Secciones VALUES ('lbl4', 'De otra plantilla', 3, 3, 1), ('lbl1', 'Propio', 2, 3, 1)");
+            Bd.Ejecutar("INSERT INTO Secciones VALUES ('lbl4', 'De otra plantilla', 3, 3, 1), ('lbl1', 'Propio', 2, 3, 1), ('lbl5', 'Noticias', 2, 1, 1)");
             var navegador = Abrir("Redaccion.aspx", "2");
             Pulsar(navegador, "2", "BCargar");
             Assert.Equal("Propio", navegador.Texto("lbl1"));
             Assert.Equal("", navegador.Texto("lbl4"));
             Pulsar(navegador, "2", "BGuardar");
-            Assert.DoesNotContain("De otra plantilla", Publicada());
+            string publicada = Publicada();
+            Assert.DoesNotContain("De otra plantilla", publicada);
+            Assert.Matches(@"<header>\s*<hgroup>\s*<h1>Noticias</h1>", publicada);
+        }
+
+        [Fact]
+        public void Redaccion_ErrorAlGuardarOPublicar_NoSeDaPorGuardado()
+        {
+            var navegador = Abrir("Redaccion.aspx", "2");
+            foreach (var (tabla, error) in new[] { ("Secciones", "Error"), ("Tipos", "Error publicando") })
+            {
+                Bd.Ejecutar("ALTER TABLE " + tabla + " RENAME TO Apartada");
+                try
+                {
+                    Pulsar(navegador, "2", "BGuardar");
+                }
+                finally
+                {
+                    Bd.Ejecutar("ALTER TABLE Apartada RENAME TO " + tabla);
+                }
+                Assert.StartsWith(error, navegador.Texto("lblinfo2"));
+            }
         }
     }
 }
