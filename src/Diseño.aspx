@@ -1,4 +1,4 @@
-<%@ Page Title="Diseño" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" CodeBehind="Dise_o.aspx.cs" Inherits="GCAplicacionWeb.Diseño" %>
+<%@ Page Title="Diseño" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" CodeBehind="Diseño.aspx.cs" Inherits="GCAplicacionWeb.Diseño" %>
 <%@ Register Assembly="WebStubs" Namespace="Microsoft.Web.Preview.UI.Controls.WebParts" TagPrefix="cc1" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="MainContent" runat="server">

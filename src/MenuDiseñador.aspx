@@ -1,4 +1,4 @@
-<%@ Page Title="Menú" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" CodeBehind="MenuDise_ador.aspx.cs" Inherits="GCAplicacionWeb.MenuDiseñador" %>
+<%@ Page Title="Menú" Language="C#" MasterPageFile="~/Site1.Master" AutoEventWireup="true" CodeBehind="MenuDiseñador.aspx.cs" Inherits="GCAplicacionWeb.MenuDiseñador" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="MainContent" runat="server">
     <asp:Panel ID="PanelMenu" runat="server" align="center" GroupingText="MENÚ DISEÑADOR">
