@@ -42,7 +42,6 @@ namespace GCAplicacionWeb
 
                 SqlCommand consultar = new SqlCommand(consultaServidor, conexionbd);
                 consultar.Parameters.AddWithValue("@servidor", Smtp);
-                consultar.Parameters.AddWithValue("@email", Mail);
                 SqlDataReader lectorContrasenyas = consultar.ExecuteReader();
 
                 if(lectorContrasenyas.Read()){
@@ -129,9 +128,6 @@ namespace GCAplicacionWeb
         {
             SqlConnection conexionbd = new SqlConnection("Data Source=localhost\\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
 
-            String Smtp = this.TBSmtp.Text;
-            String Mail = this.TBMail.Text;
-            String Password = this.TBPassword.Text;
             lblError.Text = "";
 
             String consultarDatos= "SELECT servidor, email, contrasenya_email FROM Configuracion";

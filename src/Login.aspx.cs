@@ -34,7 +34,7 @@ namespace GCAplicacionWeb
             {
                 if (DropDownListPermiso.Items[i].Text == permiso)
                 {
-                    DropDownListPermiso.SelectedIndex = i;;
+                    DropDownListPermiso.SelectedIndex = i;
                 }
             }
             
@@ -133,9 +133,6 @@ namespace GCAplicacionWeb
             SqlConnection conn1 = new SqlConnection("Data Source=localhost\\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
 
             string nombre = TBNombre.Text;
-            string email = TBMail.Text;
-            int permiso = DropDownListPermiso.SelectedIndex;
-            permiso++;
 
             //asegura que el mennsaje de error esta vacio al comprobar que borra los datos
             lblError.Text = "";

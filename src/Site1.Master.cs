@@ -39,7 +39,6 @@ namespace GCAplicacionWeb
         protected void Inicio_Click(object sender, EventArgs e)
         {
             String permiso1 = (String)Session["Permiso"];
-            String usuario1 = (String)Session["Usuario"];
 
             if (permiso1 != null)
             {
