@@ -17,11 +17,11 @@ namespace GCAplicacionWeb
             // Initialize WebPartManager display mode to Design
             if (!Page.IsPostBack)
             {
-                WebPartDisplayMode savedMode =
+                WebPartDisplayMode modo =
                     WebPartManager1.SupportedDisplayModes["Design"];
-                if (savedMode != null)
+                if (modo != null)
                 {
-                    WebPartManager1.DisplayMode = savedMode;
+                    WebPartManager1.DisplayMode = modo;
                 }    
             }
             BGuardar.Click += new System.EventHandler(this.BGuardar_Click);
@@ -36,7 +36,7 @@ namespace GCAplicacionWeb
             SqlCommand cm = null;
             int i = 0;
     
-            SqlConnection conn = new SqlConnection(connectionString: @"Data Source=localhost\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
+            SqlConnection conn = new SqlConnection(@"Data Source=localhost\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
             
             try
             {
@@ -88,7 +88,7 @@ namespace GCAplicacionWeb
     
             string sqlcom = "SELECT nombre FROM Secciones WHERE nombre=@nombre AND id_plantilla=@plantilla AND id_tipo=@tipo";
             
-            SqlConnection conn = new SqlConnection(connectionString: @"Data Source=localhost\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
+            SqlConnection conn = new SqlConnection(@"Data Source=localhost\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
 
             if (nomobjeto != "")
             {
@@ -197,7 +197,7 @@ namespace GCAplicacionWeb
 
         protected void DropDownList1_SelectedIndexChanged(object sender, EventArgs e)
         {
-            SqlConnection conn = new SqlConnection(connectionString: @"Data Source=localhost\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
+            SqlConnection conn = new SqlConnection(@"Data Source=localhost\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
 
             int plantilla = ListaPlantillas.SelectedIndex+1;
             string textotitulo = null;
@@ -238,7 +238,7 @@ namespace GCAplicacionWeb
 
         protected void cargarcontenidos(int plantilla, string tipo_seccion)
         {
-            SqlConnection conn = new SqlConnection(connectionString: @"Data Source=localhost\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
+            SqlConnection conn = new SqlConnection(@"Data Source=localhost\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
             
             string sql = "SELECT Secciones.nombre, Secciones.contenido FROM Secciones, Plantilla, Tipos WHERE Plantilla.id_plantilla=@plantilla " + "AND Tipos.nombre=@tipo_seccion " + "AND Tipos.id_tipo=Secciones.id_tipo AND Secciones.id_plantilla=Plantilla.id_plantilla ORDER BY Secciones.orden";
             string nombre;
@@ -314,7 +314,7 @@ namespace GCAplicacionWeb
         {
             lblinfo2.Text = "";
 
-            SqlConnection conn = new SqlConnection(connectionString: @"Data Source=localhost\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
+            SqlConnection conn = new SqlConnection(@"Data Source=localhost\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
 
             string sqltipo = "SELECT nombre FROM Tipos";
             string tiposeccion;
@@ -380,7 +380,7 @@ namespace GCAplicacionWeb
 
             int i = 0;
 
-            SqlConnection conn = new SqlConnection(connectionString: @"Data Source=localhost\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
+            SqlConnection conn = new SqlConnection(@"Data Source=localhost\SQLExpress;Initial Catalog=DatosGC;Integrated Security=SSPI;Pooling=False");
             
             string sql = "SELECT Secciones.contenido FROM Secciones, Plantilla, Tipos WHERE Plantilla.id_plantilla=@plantilla " + "AND Tipos.nombre=@tipo_seccion " + "AND Tipos.id_tipo=Secciones.id_tipo AND Secciones.id_plantilla=Plantilla.id_plantilla ORDER BY Secciones.orden";
             
